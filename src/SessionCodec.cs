@@ -48,7 +48,7 @@ namespace PreSessionValidator
 
         private static void RunAesCounter(ref byte[] key, ref byte[] iv, byte[] value)
         {
-            var provider = new System.Security.Cryptography.AesManaged();
+            using var provider = new System.Security.Cryptography.AesManaged();
             if (key == null)
             {
                 provider.GenerateKey();
@@ -63,7 +63,7 @@ namespace PreSessionValidator
             }
             else provider.IV = iv;
 
-            var encryptor = provider.CreateEncryptor();
+            using var encryptor = provider.CreateEncryptor();
 
             for (int offset = 0; offset < value.Length; offset += provider.BlockSize)
             {

@@ -10,7 +10,12 @@ namespace PreSessionValidator
 
             DateTime time = DateTime.ParseExact(strDecoded, "HHmmssffff", System.Globalization.CultureInfo.InvariantCulture);
 
-            TimeSpan diff = HighResolutionDateTime.Now - time;
+            // the token holds only the time of day: one later than now was made yesterday
+            DateTime now = HighResolutionDateTime.Now;
+            if (time > now)
+                time = time.AddDays(-1);
+
+            TimeSpan diff = now - time;
             if(diff.TotalSeconds < nSeconds)
                 return true;
             else

@@ -19,6 +19,8 @@ namespace PreSessionValidator
             Assert.True(validator.ValidateSession(MakeSession(HighResolutionDateTime.Now)));
             Assert.False(validator.ValidateSession(strOld));
             Assert.True(validator.ValidateSession(strOld, 60));
+            // a time of day later than now was made yesterday
+            Assert.False(validator.ValidateSession(MakeSession(HighResolutionDateTime.Now.AddSeconds(30)), 60));
         }
 
         [Fact]
